@@ -1,0 +1,35 @@
+using UnityEngine;
+
+public class GamePlayController : MonoBehaviour , IToggledGui
+{
+	public GamePlayButtonsController gamePlayButtons;
+	
+	void Start () 
+	{
+		
+	}
+	
+	void Update () 
+	{
+	
+	}
+	
+	public void SetVisible(bool state)
+	{
+	
+	}
+	
+	/// <summary>
+	/// Always reports visible, and SetVisible does nothing. Only enabling reaches the buttons.
+	/// </summary>
+	public bool IsVisible()
+	{
+		return true;
+	}
+	
+	public void SetEnable(bool state)
+	{
+		gamePlayButtons.SetEnable(state);
+	}
+	
+}
