@@ -31,6 +31,8 @@ public class AndroidSocialManager : MonoBehaviour {
 	void Awake()
 	{
 		DontDestroyOnLoad (gameObject);
+		InitFacebook ();
+		InitTwitter ();
 	}
 
 	public void InitFacebook()

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class GamePlayController : MonoBehaviour , IToggledGui
 {
-	public GamePlayButtonsController gamePlayButtons;
+	public MoveButtonController gamePlayButtons;
 	
 	void Start () 
 	{

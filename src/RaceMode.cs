@@ -1,0 +1,7 @@
+/// <summary>
+/// A race alone, or against another player over the network.
+/// </summary>
+public enum RaceMode {
+	Offline,
+	Multiplayer
+}
