@@ -91,11 +91,15 @@ public static class Host {
 
 	// What the screen would show after a wait.
 	static void Status (Transform body) {
+		if (GameManager.instance == null) {
+			Console.WriteLine ("  scene " + Application.loadedLevelName);
+			return;
+		}
 		Motorcycle_Controller mc = GameManager.instance.GetMotorcyleController ();
 		Transform target = CamMarker.instance.GetCameraFollow ().target;
-		Console.WriteLine (string.Format (CultureInfo.InvariantCulture, "  rear wheel {0:F1} rad/s, body z {1:F1}, coins {2}, bonus \"{3}\", input {4}, camera on {5}",
+		Console.WriteLine (string.Format (CultureInfo.InvariantCulture, "  rear wheel {0:F1} rad/s, body z {1:F1}, angle {6:F0}, coins {2}, bonus \"{3}\", input {4}, camera on {5}",
 			mc.rearWheels[0].rigidbody.angularVelocity.x, body.position.z, GameManager.instance.HUDCoin.Text,
-			GameManager.instance.HUDBonus.GetComponent<SpriteText> ().Text.Replace ("\n", " "), GameInput.instance.isInputActive ? "on" : "off", target == null ? "nothing" : target.name));
+			GameManager.instance.HUDBonus.GetComponent<SpriteText> ().Text.Replace ("\n", " "), GameInput.instance.isInputActive ? "on" : "off", target == null ? "nothing" : target.name, body.eulerAngles.z));
 	}
 
 	static float Number (string s) {
