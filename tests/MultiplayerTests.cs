@@ -1,0 +1,72 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Job 8, multiplayer messages; job 9, opponents.
+public class MultiplayerTests {
+
+	[Fact]
+	public void TheOtherPlayersMessagesStartSpawnFlagAndEndTheRace () {
+		Race.Start ("Race", RaceMode.Multiplayer);
+		Race.Play ("wait 0.1");
+		Assert.False (Race.Game.hasStart);
+		Assert.Equal ("Room 1", Engine.Find ("RoomName").GetComponent<SpriteText> ().Text);
+		Race.Play ("rpc ClientReady;rpc VehicleInfo 2;rpc CountryInfo ID;speed 10;wait 0.5");
+		Assert.True (Race.Game.hasStart);
+		GameObject enemy = Engine.Find ("MiniMX(Clone)");
+		Assert.Equal (-4f, enemy.transform.position.x);
+		Assert.Equal (270f, enemy.transform.eulerAngles.y);
+		Assert.True (enemy.transform.FindChild ("driver").animation.IsPlaying ("motorcycle_idle"));
+		Assert.True (enemy.GetComponentsInChildren<Rigidbody> ().All (rb => rb.isKinematic && !rb.collider.enabled));
+		Assert.NotNull (Engine.Find ("GeoLocation/ID"));
+		Assert.Null (Engine.Find ("GeoLocation/US"));
+		Race.Play ("rpc YouLose");
+		Assert.Equal (GameManager.LoseState.Lose, Race.Game.loseState);
+		Assert.Equal (0f, Race.Vehicle.body.velocity.z);
+		Assert.False (Race.Vehicle.body.audio.isPlaying);
+	}
+
+	[Fact]
+	public void AHiddenRoomKeepsItsNameOff () {
+		Race.Start ("Race", RaceMode.Multiplayer);
+		PhotonNetwork.room.customProperties["R"] = true;
+		Race.Play ("wait 0.1");
+		Assert.Null (Engine.Find ("RoomName"));
+	}
+
+	[Fact]
+	public void ARandomBotReplaysItsRecordedRun () {
+		Race.Start ();
+		Race.Play ("wait 0.1");
+		EnemyManager.instance.LoadRandomBot (Vector3.zero);
+		Ghost ghost = (Ghost)Object.FindObjectOfType (typeof (Ghost));
+		Assert.Contains (ghost.ghostData, EnemyManager.instance.enemies.Take (7).Select (e => e.ghostData));
+		Race.Play ("wait 30");
+		Assert.InRange (ghost.transform.position.z, 300f, 600f);
+		Assert.Equal (-4f, ghost.transform.position.x);
+	}
+
+	[Theory]
+	[InlineData (true, false, 3)]
+	[InlineData (true, true, -1)]
+	[InlineData (false, false, -1)]
+	public void ABattleRivalGetsItsTiersRunUnlessAgainstAGhost (bool battle, bool againstGhost, int tier) {
+		Race.Start ();
+		Database.isBattle = battle;
+		Database.againstGhost = againstGhost;
+		EnemyManager.instance.LoadEnemy (VehicleType.Car, Vector3.zero, 3);
+		Ghost ghost = (Ghost)Object.FindObjectOfType (typeof (Ghost));
+		Assert.True (ghost.transform.FindChild ("driver").animation.IsPlaying ("car_idle"));
+		Assert.Same (tier < 0 ? null : EnemyManager.instance.enemies[tier].ghostData, ghost.ghostData);
+	}
+
+	[Fact]
+	public void NoneGivesAnEmptyGhost () {
+		Race.Start ();
+		EnemyManager.instance.LoadVehicle (VehicleType.None, Vector3.zero);
+		Race.Play ("wait 0.1");
+		Ghost ghost = (Ghost)Object.FindObjectOfType (typeof (Ghost));
+		Assert.Null (ghost.ghostData);
+		Assert.Equal (2, ghost.gameObject.GetComponentsInChildren<Component> ().Length);
+	}
+}
