@@ -23,9 +23,7 @@ public class GoogleAnalyticsV3 {
 namespace com.sylanor.androidbridge {
 	// Counts the play sessions it tracks.
 	public static class Bridge {
-		static int sessions;
-		// host: the session being tracked, 0 for none
-		public static int tracked;
+		static int sessions, tracked;
 
 		public static int TrackPlaySession () { return tracked = ++sessions; }
 

@@ -86,12 +86,9 @@ public class AirtimeTests {
 	public void ARaceTracksAPlaySessionUntilItsEnd () {
 		Race.Start ();
 		Race.Play ("wait 0.1");
-		int session = com.sylanor.androidbridge.Bridge.tracked;
-		Assert.True (session > 0);
-		Race.Play ("hit Rock");
-		Assert.Equal (0, com.sylanor.androidbridge.Bridge.tracked);
+		Assert.True (AndroidBridge.StopTrackPlaySession () > 0);
 		Race.Start ();
-		Race.Play ("wait 0.1");
-		Assert.Equal (session + 1, com.sylanor.androidbridge.Bridge.tracked);
+		Race.Play ("wait 0.1;hit Rock");
+		Assert.Equal (0, AndroidBridge.StopTrackPlaySession ());
 	}
 }

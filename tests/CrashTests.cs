@@ -14,6 +14,7 @@ public class CrashTests {
 		Assert.False (GameInput.instance.isInputActive);
 		Assert.False (mc.enabled);
 		Assert.Equal ("Driver_Bip001", CamMarker.instance.GetCameraFollow ().target.name);
+		Assert.Equal (-5f, CamMarker.instance.GetCameraFollow ().offset.x);
 		Rigidbody bone = mc.driver.transform.FindChild ("Driver_Bip001").rigidbody;
 		Assert.False (bone.isKinematic);
 		Assert.True (bone.collider.enabled);

@@ -11,6 +11,9 @@ public class DriveTests {
 		Assert.True (Race.Vehicle.rearWheels[0].rigidbody.angularVelocity.x > 10f);
 		Assert.Equal (0f, Race.Vehicle.frontWheels[0].rigidbody.angularVelocity.x);
 		Assert.True (Race.Vehicle.body.audio.pitch > Race.Vehicle.minPitch);
+		ParticleSystem smoke = Engine.Find ("Smoke(Clone)").particleSystem;
+		Assert.True (smoke.isPlaying);
+		Assert.Equal (16f, smoke.emissionRate);
 		Assert.Equal (UIButton.CONTROL_STATE.ACTIVE, Race.Game.GUIList.moveButtons.moveForwardButton.controlState);
 	}
 

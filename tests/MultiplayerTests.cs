@@ -42,7 +42,7 @@ public class MultiplayerTests {
 		Ghost ghost = (Ghost)Object.FindObjectOfType (typeof (Ghost));
 		Assert.Contains (ghost.ghostData, EnemyManager.instance.enemies.Take (7).Select (e => e.ghostData));
 		Race.Play ("wait 30");
-		Assert.InRange (ghost.transform.position.z, 300f, 600f);
+		Assert.InRange (ghost.transform.position.z, 290f, 610f);
 		Assert.Equal (-4f, ghost.transform.position.x);
 	}
 

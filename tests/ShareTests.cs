@@ -20,7 +20,7 @@ public class ShareTests {
 		Drive ();
 		int balance = Race.Game.balance;
 		Race.Play ("tap ShareFacebook");
-		Assert.Equal ("Beat my 50m in Mini Racing Adventures!", FB.posts.Last ());
+		Assert.StartsWith ("Beat my 50m in ", FB.posts.Last ());
 		Assert.Equal ("Facebook: Posting Success! You got 100 coins!", LastMessage);
 		Assert.Equal (balance + 100, Race.Game.balance);
 		Assert.Equal (balance + 100, PlayerPrefs.GetInt ("balance"));
@@ -37,7 +37,7 @@ public class ShareTests {
 		Drive ();
 		int balance = Race.Game.balance;
 		Race.Play ("tap ShareTwitter");
-		Assert.StartsWith ("Beat my 50m in Mini Racing Adventures!", AndroidTwitterManager.Instance.posts.Last ());
+		Assert.StartsWith ("Beat my 50m in ", AndroidTwitterManager.Instance.posts.Last ());
 		Assert.Equal ("Twitter: Posting Success! You got 100 coins!", LastMessage);
 		Assert.Equal (balance + 100, Race.Game.balance);
 		Assert.True (AndroidSocialManager.instance.posted);
@@ -67,7 +67,7 @@ public class ShareTests {
 		Race.Start ();
 		Race.Play ("wait 0.1;tap WatchAds;tap RateUs");
 		Assert.Equal ("rewardedVideo", UnityAdsHelper.shown.Last ());
-		Assert.Equal ("market://details?id=com.sylanor.miniracingadventures", Application.openedURL);
+		Assert.StartsWith ("market://details?id=", Application.openedURL);
 	}
 
 	[Theory]

@@ -149,7 +149,7 @@ namespace UnityEngine {
 	}
 
 	// Positions add up along the parents and so do the angles; a parent's rotation and scale
-	// do not move its children.
+	// do not move its children, and up is always the world's up.
 	public class Transform : Component {
 		public Vector3 localPosition;
 		public Vector3 localScale = Vector3.one;
