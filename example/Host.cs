@@ -45,13 +45,12 @@ public static class Host {
 			return;
 		}
 		Console.WriteLine ("> " + line.Trim ());
-		Transform body = GameManager.instance.player.transform.GetChild (0);
 		switch (w[0]) {
 		case "wait":
 			for (int i = 0; i < Math.Round (Number (w[1]) / Engine.step); i++) {
 				Engine.Frame ();
 			}
-			Status (body);
+			Status ();
 			break;
 		case "axis":
 			Input.SetAxis (w[1], Number (w[2]));
@@ -66,7 +65,7 @@ public static class Host {
 			Engine.Find (w[1]).GetComponent<UIButton> ().OnInput ((POINTER_INFO.INPUT_EVENT)Enum.Parse (typeof (POINTER_INFO.INPUT_EVENT), w[0].ToUpperInvariant ()));
 			break;
 		case "hit":
-			body.gameObject.SendMessage ("OnTriggerEnter", Engine.Find (w[1]).GetComponent<Collider> ());
+			Body.gameObject.SendMessage ("OnTriggerEnter", Engine.Find (w[1]).GetComponent<Collider> ());
 			break;
 		case "air":
 		case "ground":
@@ -75,10 +74,10 @@ public static class Host {
 			}
 			break;
 		case "angle":
-			body.localEulerAngles = new Vector3 (0f, 0f, Number (w[1]));
+			Body.localEulerAngles = new Vector3 (0f, 0f, Number (w[1]));
 			break;
 		case "speed":
-			body.rigidbody.velocity = new Vector3 (0f, 0f, Number (w[1]));
+			Body.rigidbody.velocity = new Vector3 (0f, 0f, Number (w[1]));
 			break;
 		case "rpc":
 			PhotonNetwork.Deliver (Engine.Find ("NetworkManager"), w[1], w.Skip (2).ToArray<object> ());
@@ -89,8 +88,12 @@ public static class Host {
 		}
 	}
 
+	static Transform Body {
+		get { return GameManager.instance.player.transform.GetChild (0); }
+	}
+
 	// What the screen would show after a wait.
-	static void Status (Transform body) {
+	static void Status () {
 		if (GameManager.instance == null) {
 			Console.WriteLine ("  scene " + Application.loadedLevelName);
 			return;
@@ -98,8 +101,8 @@ public static class Host {
 		Motorcycle_Controller mc = GameManager.instance.GetMotorcyleController ();
 		Transform target = CamMarker.instance.GetCameraFollow ().target;
 		Console.WriteLine (string.Format (CultureInfo.InvariantCulture, "  rear wheel {0:F1} rad/s, body z {1:F1}, angle {6:F0}, coins {2}, bonus \"{3}\", input {4}, camera on {5}",
-			mc.rearWheels[0].rigidbody.angularVelocity.x, body.position.z, GameManager.instance.HUDCoin.Text,
-			GameManager.instance.HUDBonus.GetComponent<SpriteText> ().Text.Replace ("\n", " "), GameInput.instance.isInputActive ? "on" : "off", target == null ? "nothing" : target.name, body.eulerAngles.z));
+			mc.rearWheels[0].rigidbody.angularVelocity.x, mc.body.position.z, GameManager.instance.HUDCoin.Text,
+			GameManager.instance.HUDBonus.GetComponent<SpriteText> ().Text.Replace ("\n", " "), GameInput.instance.isInputActive ? "on" : "off", target == null ? "nothing" : target.name, mc.body.transform.eulerAngles.z));
 	}
 
 	static float Number (string s) {
