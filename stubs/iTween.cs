@@ -39,13 +39,13 @@ public class iTween : MonoBehaviour {
 	}
 
 	float Arg (string key, float otherwise) { return args.ContainsKey (key) ? Convert.ToSingle (args[key]) : otherwise; }
-	bool Local { get { return args.ContainsKey ("islocal") && (bool)args["islocal"]; } }
+	bool Flag (string key) { return args.ContainsKey (key) && (bool)args[key]; }
 
 	Vector3 Value {
 		get {
 			if (kind == "fade") return new Vector3 (renderer.material.color.a, 0f, 0f);
 			if (kind == "scale") return transform.localScale;
-			return Local ? transform.localPosition : transform.position;
+			return Flag ("islocal") ? transform.localPosition : transform.position;
 		}
 		set {
 			if (kind == "fade") {
@@ -53,13 +53,13 @@ public class iTween : MonoBehaviour {
 				c.a = value.x;
 				renderer.material.color = c;
 			} else if (kind == "scale") transform.localScale = value;
-			else if (Local) transform.localPosition = value;
+			else if (Flag ("islocal")) transform.localPosition = value;
 			else transform.position = value;
 		}
 	}
 
 	void Update () {
-		elapsed += args.ContainsKey ("ignoretimescale") && (bool)args["ignoretimescale"] ? Time.unscaledDeltaTime : Time.deltaTime;
+		elapsed += Flag ("ignoretimescale") ? Time.unscaledDeltaTime : Time.deltaTime;
 		float t = elapsed - Arg ("delay", 0f);
 		if (t < 0f) return;
 		if (!begun) {
