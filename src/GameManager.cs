@@ -71,6 +71,10 @@ public class GameManager : MonoBehaviour {
 		Database.playCount++;
 		GetMotorcyleController ().StartSmoke ();
 		AndroidBridge.TrackPlaySession ();
+		// A battle, or a race against a ghost, has its rival on the course's tier at the player's start.
+		if (Database.isBattle || Database.againstGhost) {
+			EnemyManager.instance.LoadEnemy (EnemyManager.instance.enemies[levelIdx].vehicle, player.transform.position, levelIdx);
+		}
 	}
 
 	/// <summary>

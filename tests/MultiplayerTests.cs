@@ -46,18 +46,25 @@ public class MultiplayerTests {
 		Assert.Equal (-4f, ghost.transform.position.x);
 	}
 
+	// The scene sets the course's tier; the rival gets its vehicle, and in a battle its run.
 	[Theory]
-	[InlineData (true, false, 3)]
-	[InlineData (true, true, -1)]
-	[InlineData (false, false, -1)]
-	public void ABattleRivalGetsItsTiersRunUnlessAgainstAGhost (bool battle, bool againstGhost, int tier) {
-		Race.Start ();
-		Database.isBattle = battle;
-		Database.againstGhost = againstGhost;
-		EnemyManager.instance.LoadEnemy (VehicleType.Car, Vector3.zero, 3);
+	[InlineData (true, false)]
+	[InlineData (false, true)]
+	[InlineData (false, false)]
+	public void ABattleRivalOfTheCoursesTierReplaysItsRunUnlessAgainstAGhost (bool battle, bool againstGhost) {
+		Race.Start ("Race", RaceMode.Offline, battle, againstGhost);
+		Race.Game.levelIdx = 3;
+		Race.Play ("wait 30");
 		Ghost ghost = (Ghost)Object.FindObjectOfType (typeof (Ghost));
-		Assert.True (ghost.transform.FindChild ("driver").animation.IsPlaying ("car_idle"));
-		Assert.Same (tier < 0 ? null : EnemyManager.instance.enemies[tier].ghostData, ghost.ghostData);
+		if (!battle && !againstGhost) {
+			Assert.Null (ghost);
+			return;
+		}
+		Enemy tier = EnemyManager.instance.enemies[3];
+		Assert.Equal (tier.vehicle + "(Clone)", ghost.name);
+		Assert.Equal (-4f, ghost.transform.position.x);
+		Assert.Same (battle ? tier.ghostData : null, ghost.ghostData);
+		Assert.Equal (battle ? 450f : 0f, ghost.transform.position.z, 0);
 	}
 
 	[Fact]

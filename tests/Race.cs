@@ -6,8 +6,10 @@ using Xunit;
 // The scene the example builds, driven through the example's commands.
 public static class Race {
 
-	public static void Start (string scene = "Race", RaceMode mode = RaceMode.Offline) {
+	public static void Start (string scene = "Race", RaceMode mode = RaceMode.Offline, bool battle = false, bool againstGhost = false) {
 		Database.racemode = mode;
+		Database.isBattle = battle;
+		Database.againstGhost = againstGhost;
 		Database.control = CONTROL.TILT;
 		Time.timeScale = 1f;
 		Input.SetAxis ("Vertical", 0f);
