@@ -140,8 +140,10 @@ public static class Host {
 		if (Engine.Find ("PauseMenu") != null) {
 			Console.WriteLine ("  pause menu open");
 		}
-		if (Engine.Find ("DialogBox") != null) {
-			Console.WriteLine ("  dialog \"" + Engine.Find ("DialogBox/Title").GetComponent<SpriteText> ().Text + "\": " + Engine.Find ("DialogBox/Body").GetComponent<SpriteText> ().Text);
+		GameObject dialog = Engine.Find ("DialogBox");
+		if (dialog != null) {
+			DialogueBox box = dialog.GetComponent<DialogueBox> ();
+			Console.WriteLine ("  dialog \"" + box.title.Text + "\": " + box.body.Text);
 		}
 		if (Engine.Find ("DisconnectDialog") != null) {
 			Console.WriteLine ("  disconnect dialog open");
@@ -159,8 +161,9 @@ public static class Host {
 	// A text on the screen, once it is set.
 	static void Text (string what, string path) {
 		GameObject go = Engine.Find (path);
-		if (go != null && go.GetComponent<SpriteText> ().Text != "") {
-			Console.WriteLine ("  " + what + ": " + go.GetComponent<SpriteText> ().Text.Replace ("\n", " "));
+		string text = go == null ? "" : go.GetComponent<SpriteText> ().Text;
+		if (text != "") {
+			Console.WriteLine ("  " + what + ": " + text.Replace ("\n", " "));
 		}
 	}
 
