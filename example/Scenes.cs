@@ -217,6 +217,7 @@ public static class Scenes {
 		tutorial.brakeBt = Engine.Find ("MoveButtons/MoveReverseButton");
 		tutorial.airtimeText = Engine.Find ("HUDBonus");
 		tutorial.buttonOK = Button ("ButtonOK", tutorial.transform, tutorial, "Okay").gameObject;
+		Button ("GoGarage", tutorial.transform, tutorial, "GoGarage", -120f);
 		tutorial.arrow = Make ("Arrow", Make ("ArrowRoot")).gameObject;
 		Add<MeshRenderer> (tutorial.arrow.transform);
 		tutorial.tutsText = Text ("TutorialText");

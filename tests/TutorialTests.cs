@@ -37,6 +37,14 @@ public class TutorialTests {
 	}
 
 	[Fact]
+	public void GoGarageLeavesTheStoppedTutorialForTheGarage () {
+		Race.Start ("Tutorial");
+		Race.Play ("ground;wait 1.3;tap GoGarage;wait 0.1");
+		Assert.Equal ("Garage", Application.loadedLevelName);
+		Assert.Equal (1f, Time.timeScale);
+	}
+
+	[Fact]
 	public void TheBrakeDoesNothingBeforeTheReversePhase () {
 		Race.Start ("Tutorial");
 		Race.Play ("ground;wait 1.3;tap MoveForwardButton;press MoveReverseButton;wait 0.5");
