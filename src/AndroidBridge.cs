@@ -9,6 +9,7 @@ public class AndroidBridge {
 	{
 		AndroidJavaClass jc = new AndroidJavaClass("com.sylanor.androidbridge.Bridge");
 		int index = jc.CallStatic<int>("TrackPlaySession");
+		jc.Dispose();
 		Debug.Log("TrackPlaySession : " + index);
 		return index;
 	}
@@ -17,6 +18,7 @@ public class AndroidBridge {
 	{
 		AndroidJavaClass jc = new AndroidJavaClass("com.sylanor.androidbridge.Bridge");
 		int index = jc.CallStatic<int>("StopTrackPlaySession");
+		jc.Dispose();
 		Debug.Log("StopTrackPlaySession : " + index);
 		return index;
 	}

@@ -546,7 +546,7 @@ public class Motorcycle_Controller : MonoBehaviour
 					// This lifts the front under throttle. It grows with tilt magnitude and the
 					// square of speed, so at 10 m/s with wheelieStrength 15 and |accel.y| 1 the
 					// force is 15.
-					body.AddForceAtPosition(body.transform.up * Mathf.Abs(Input.acceleration.y) * wheelieStrength * body.velocity.sqrMagnitude / 100, new Vector3(frontWheels[0].position.x,frontWheels[0].position.y - 0.5f,body.transform.position.z));
+					body.AddForceAtPosition(body.transform.up * Mathf.Abs(Input.acceleration.y) * wheelieStrength * body.velocity.sqrMagnitude / 100, new Vector3(body.transform.position.x,frontWheels[0].position.y - 0.5f,frontWheels[0].position.z));
 
 					if(rearGroundDetect.onGround && Random.Range(0,3) == 1)
 					{
@@ -652,7 +652,7 @@ public class Motorcycle_Controller : MonoBehaviour
 				Debug.Log("LEFT");
 				if(!inAir){
 					body.AddTorque(new Vector3(-inGroundRotationSpeed * 100 * Time.deltaTime,0,0));
-					body.AddForceAtPosition(body.transform.up * Mathf.Abs(Input.acceleration.y) * wheelieStrength * body.velocity.sqrMagnitude / 100, new Vector3(frontWheels[0].position.x,frontWheels[0].position.y - 0.5f,body.transform.position.z));
+					body.AddForceAtPosition(body.transform.up * Mathf.Abs(Input.acceleration.y) * wheelieStrength * body.velocity.sqrMagnitude / 100, new Vector3(body.transform.position.x,frontWheels[0].position.y - 0.5f,frontWheels[0].position.z));
 				}
 				else{
 					Debug.Log("Torque Air : " + inAirRotationSpeed);

@@ -114,8 +114,8 @@ public class MoveButtonController : MonoBehaviour , IToggledGui
 					
 					mc.BrakeDust(true);
 				}
-				// Stays true until the reverse animation starts, which keeps Update from fading
-				// out the brake sound.
+				// Stays true until the reverse animation starts or the button is released, which
+				// keeps Update from fading out the brake sound.
 				isBrake = true;
 			}
 			if (ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE || 
@@ -125,6 +125,7 @@ public class MoveButtonController : MonoBehaviour , IToggledGui
                 Debug.Log("STOP MUNDUR");
                 driverAnim.CrossFade(idle);
 				isBackward = false;
+				isBrake = false;
 				
 				mc.BrakeDust(false);
 				
@@ -193,10 +194,12 @@ public class MoveButtonController : MonoBehaviour , IToggledGui
 			if(GameInput.instance.ForwardBackward > 0)
 			{
 				moveForwardButton.SetControlState(UIButton.CONTROL_STATE.ACTIVE);
+				moveReverseButton.SetControlState(UIButton.CONTROL_STATE.NORMAL);
 			}
 			else if (GameInput.instance.ForwardBackward < 0)
 			{
 				moveReverseButton.SetControlState(UIButton.CONTROL_STATE.ACTIVE);
+				moveForwardButton.SetControlState(UIButton.CONTROL_STATE.NORMAL);
 			}
 			else 
 			{
@@ -206,10 +209,12 @@ public class MoveButtonController : MonoBehaviour , IToggledGui
 			if(GameInput.instance.RightLeft > 0)
 			{
 				tiltFrontButton.SetControlState(UIButton.CONTROL_STATE.ACTIVE);
+				tiltBackButton.SetControlState(UIButton.CONTROL_STATE.NORMAL);
 			}
 			else if (GameInput.instance.RightLeft < 0)
 			{
 				tiltBackButton.SetControlState(UIButton.CONTROL_STATE.ACTIVE);
+				tiltFrontButton.SetControlState(UIButton.CONTROL_STATE.NORMAL);
 			}
 			else 
 			{

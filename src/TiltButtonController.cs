@@ -59,10 +59,12 @@ public class TiltButtonController : MonoBehaviour , IToggledGui
 			if(GameInput.instance.RightLeft > 0)
 			{
 				tiltFrontButton.SetControlState(UIButton.CONTROL_STATE.ACTIVE);
+				tiltBackButton.SetControlState(UIButton.CONTROL_STATE.NORMAL);
 			}
 			else if (GameInput.instance.RightLeft < 0)
 			{
 				tiltBackButton.SetControlState(UIButton.CONTROL_STATE.ACTIVE);
+				tiltFrontButton.SetControlState(UIButton.CONTROL_STATE.NORMAL);
 			}
 			else 
 			{

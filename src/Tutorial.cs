@@ -129,7 +129,7 @@ public class Tutorial : MonoBehaviour {
             Time.timeScale = 1;
             iTween.Stop(throttleBt);
             iTween.ScaleTo( throttleBt, iTween.Hash("x", 1f, "y", 1f, "time", .2f) );
-            if(phase == TutorialPhase.Start) {
+            if(phase == TutorialPhase.Throttle) {
                 tutsText.Text = "Jump over the ramp in front";
 				AnimateText() ;
             }

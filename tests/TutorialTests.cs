@@ -15,6 +15,7 @@ public class TutorialTests {
 		Race.Play ("tap MoveForwardButton;press MoveForwardButton;wait 0.5");
 		Assert.Equal (1f, Time.timeScale);
 		Assert.True (Race.Vehicle.rearWheels[0].rigidbody.angularVelocity.x > 0f);
+		Assert.Equal ("Jump over the ramp in front", Engine.Find ("TutorialText").GetComponent<SpriteText> ().Text);
 		Race.Play ("hit go_backward_tutorial_trigger");
 		Assert.Equal (UIButton.CONTROL_STATE.DISABLED, Throttle.controlState);
 		Assert.Equal (UIButton.CONTROL_STATE.NORMAL, Brake.controlState);

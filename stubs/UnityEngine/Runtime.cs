@@ -76,11 +76,14 @@ namespace UnityEngine {
 		public WaitForSeconds (float seconds) { this.seconds = seconds; }
 	}
 
-	public class AndroidJavaClass {
+	public class AndroidJavaClass : IDisposable {
 		Type type;
 
 		public AndroidJavaClass (string className) { type = Type.GetType (className); }
 
 		public T CallStatic<T> (string methodName) { return (T)type.GetMethod (methodName).Invoke (null, null); }
+
+		// No native reference is held here.
+		public void Dispose () { }
 	}
 }
