@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 2, airtime and flips; job 11, the level banner; job 14, play sessions.
+// Airtime and flips, the level banner, play sessions.
 public class AirtimeTests {
 
 	static SpriteText Bonus { get { return Race.Game.HUDBonus.GetComponent<SpriteText> (); } }

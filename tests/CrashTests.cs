@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 3, crash and drown.
+// Crash and drown.
 public class CrashTests {
 
 	[Fact]

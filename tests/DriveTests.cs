@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 1, drive, and job 5, the controls layout.
+// Driving, and the controls layout.
 public class DriveTests {
 
 	[Fact]

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 8, multiplayer messages; job 9, opponents.
+// Multiplayer messages, and opponents.
 public class MultiplayerTests {
 
 	[Fact]

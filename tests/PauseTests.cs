@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 4, the pause menu; job 12, the dialog box; job 13, the fade.
+// The pause menu, the dialog box, the fade.
 public class PauseTests {
 
 	static float Alpha { get { return Race.Game.GUIList.blackScreen.renderer.material.color.a; } }

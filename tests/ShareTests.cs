@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Job 6, sharing; job 7, ads and rating.
+// Sharing, ads and rating.
 public class ShareTests {
 
 	static string LastMessage { get { return AndroidMessage.shown.Last (); } }

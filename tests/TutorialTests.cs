@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 10, the tutorial.
+// The tutorial.
 public class TutorialTests {
 
 	static UIButton Throttle { get { return Engine.Find ("MoveButtons/MoveForwardButton").GetComponent<UIButton> (); } }
