@@ -85,7 +85,7 @@ namespace UnityEngine {
 
 		public T GetComponent<T> () {
 			foreach (Component c in components)
-				if (c is T) return (T)(object)c;
+				if (c is T t) return t;
 			return default (T);
 		}
 
@@ -98,7 +98,7 @@ namespace UnityEngine {
 
 		void Collect<T> (List<T> found) {
 			foreach (Component c in components)
-				if (c is T) found.Add ((T)(object)c);
+				if (c is T t) found.Add (t);
 			foreach (Transform child in transform.children)
 				if (child.gameObject.activeSelf) child.gameObject.Collect (found);
 		}
