@@ -718,7 +718,7 @@ public class Motorcycle_Controller : MonoBehaviour
 			if(ifNoGround)
 			{
 				inAir = true;
-				onAirTime += 1 * Time.deltaTime;
+				onAirTime += Time.deltaTime;
 				float bonus1 = 0;
 				float bonus2 = 0;
 				float bonus3 = 0;

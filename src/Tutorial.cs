@@ -268,8 +268,7 @@ public class Tutorial : MonoBehaviour {
         if(phase == TutorialPhase.TiltFront || phase == TutorialPhase.TiltBack) {
             // Throttle sets axis to 100 and brake to -100, in degrees per second. At 60 fps one
             // frame adds about 1.67 degrees to the body's z angle.
-            float axis = this.axis * Time.deltaTime;
-            car.body.transform.localEulerAngles = new Vector3(car.body.transform.localEulerAngles.x, car.body.transform.localEulerAngles.y, car.body.transform.localEulerAngles.z + axis);
+            car.body.transform.localEulerAngles = new Vector3(car.body.transform.localEulerAngles.x, car.body.transform.localEulerAngles.y, car.body.transform.localEulerAngles.z + axis * Time.deltaTime);
         }
     }
 }
