@@ -129,10 +129,8 @@ public class Tutorial : MonoBehaviour {
             Time.timeScale = 1;
             iTween.Stop(throttleBt);
             iTween.ScaleTo( throttleBt, iTween.Hash("x", 1f, "y", 1f, "time", .2f) );
-            if(phase == TutorialPhase.Throttle) {
-                tutsText.Text = "Jump over the ramp in front";
-				AnimateText() ;
-            }
+            tutsText.Text = "Jump over the ramp in front";
+			AnimateText() ;
         
         } 
         if(phase == TutorialPhase.Reverse && obj.gameObject == brakeBt) {
